@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class PlayerTrail_CS : MonoBehaviour 
+{
+    public ParticleSystem trail;
+
+    void Start()
+    {
+		
+    }
+
+    /// <summary>
+    /// The trail plays only while the trigger touches terrain and stops on any other collider.
+    /// </summary>
+    void OnTriggerStay(Collider collision)
+    {
+        if (collision.tag == "Terrain")
+        {
+            if (trail.isPlaying == false)
+            {
+                trail.Play();
+            }
+        } 
+        else
+        {
+            if (trail.isPlaying == true)
+            {
+                trail.Stop();
+            }
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class Player_BB8_CS : MonoBehaviour 
+{
+    Transform sphere;
+	void Start () 
+    {
+        Player_BB8_Sphere_CS sp = GetComponentInChildren<Player_BB8_Sphere_CS>();
+        sphere = sp.transform;
+	}
+	
+	void Update () 
+    {
+        // Spins the sphere by velocity times 5 degrees each frame, so its roll speed follows the
+        // body's movement.
+        sphere.Rotate(GetComponent<Rigidbody>().velocity * 5.0f);
+	}
+}
