@@ -181,9 +181,8 @@ public class BuildingManager_CS : MonoBehaviour
                   powerup.transform.localRotation=Quaternion.identity;
                   powerup.transform.localScale=new Vector3(1f,1f,1f);
 
-                  // This looks up the component on the debris, not on the safe that was just
-                  // spawned, so the safe's own manager is never reset here.
-                  PowerupManager_CS manager_CS=debris.GetComponent<PowerupManager_CS>();
+                  // The safe's own manager is reset so a reused safe shows again and is taken away.
+                  PowerupManager_CS manager_CS=powerup.GetComponent<PowerupManager_CS>();
                   if(manager_CS!=null)
                   {
                     manager_CS.ResetObj();
