@@ -53,7 +53,7 @@ public class PlayerController_CS : MonoBehaviour
     bool turboBroken;
     float turboTimeCounter;
     float afterTurboSlowTimeCounter;
-    float afterTurboSlowTimeCounterBase;
+    float afterTurboSlowTimeBase = 3.0f;
 
     float metersInMatch;
     float metersCounter = 0.0f;
@@ -107,8 +107,9 @@ public class PlayerController_CS : MonoBehaviour
         rigidBody.mass = rigidBodyMassBase * playerGeneric.GetMassMultiplier();
         retroForce = retroForceBase * playerGeneric.GetRetroSpeedMultiplier();
         bouncingForce = bouncingForceBase * playerGeneric.GetBouncingForceMultiplier();
+        maxEnemyCollisionTime = maxEnemyCollisionTimeBase * playerGeneric.GetLifeMultiplier();
         turboTime = turboTimeBase * playerGeneric.GetTurboTimeMultiplier();
-        afterTurboSlowTimeCounter = afterTurboSlowTimeCounterBase * playerGeneric.GetAfterTurboSlowTimeMultiplier();
+        afterTurboSlowTime = afterTurboSlowTimeBase * playerGeneric.GetAfterTurboSlowTimeMultiplier();
         turboForce = turboForceBase * playerGeneric.GetTurboForceMultiplier();
 
         WwiseController_CS.Instance.PostEvent(playerGeneric.soundName, this.gameObject);
@@ -156,7 +157,7 @@ public class PlayerController_CS : MonoBehaviour
         bouncingForce = bouncingForceBase * playerGeneric.GetBouncingForceMultiplier();
         maxEnemyCollisionTime = maxEnemyCollisionTimeBase * playerGeneric.GetLifeMultiplier();
         turboTime = turboTimeBase * playerGeneric.GetTurboTimeMultiplier();
-        afterTurboSlowTimeCounter = afterTurboSlowTimeCounterBase * playerGeneric.GetAfterTurboSlowTimeMultiplier();
+        afterTurboSlowTime = afterTurboSlowTimeBase * playerGeneric.GetAfterTurboSlowTimeMultiplier();
         turboForce = turboForceBase * playerGeneric.GetTurboForceMultiplier();
 
         // The turbo loop is stopped first so it does not keep playing after the engine sound is
