@@ -175,10 +175,9 @@ public class Missions_CS : MonoBehaviour
 
         while (nuovoNumero)
         {
-            // Random.Range with int bounds excludes the max, so this only ever picks 0..4; mission
-            // 5 (destroy buildings) is never drawn here. The loop keeps drawing until the value
-            // differs from both active missions.
-            int valore = UnityEngine.Random.Range(0, 5);
+            // Random.Range with int bounds excludes the max, so this picks 0..5. The loop keeps
+            // drawing until the value differs from both active missions.
+            int valore = UnityEngine.Random.Range(0, missionsTot);
             if (valore == mission_1 || valore == mission_2)
             {
                 nuovoNumero = true;
@@ -218,7 +217,7 @@ public class Missions_CS : MonoBehaviour
 
         while (nuovoNumero)
         {
-            int valore = UnityEngine.Random.Range(0, 5);
+            int valore = UnityEngine.Random.Range(0, missionsTot);
             if (valore == mission_1 || valore == mission_2)
             {
                 nuovoNumero = true;
