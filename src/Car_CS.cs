@@ -80,6 +80,16 @@ public class Car_CS : MonoBehaviour
 	// Update is called once per frame
 	void Update()
     {
+        // Once broken, the car explodes into the pool destroyTime seconds later.
+        if(brokenFlag && !exploded)
+        {
+            destroyTimer+=Time.deltaTime;
+            if(destroyTimer>=destroyTime)
+            {
+                exploded=true;
+                Explode();
+            }
+        }
 	}
 
 	void CheckPos()
