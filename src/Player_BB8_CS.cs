@@ -13,6 +13,6 @@ public class Player_BB8_CS : MonoBehaviour
     {
         // Spins the sphere by velocity times 5 degrees each frame, so its roll speed follows the
         // body's movement.
-        sphere.Rotate(GetComponent<Rigidbody>().velocity * 5.0f);
+        sphere.Rotate(GetComponentInParent<Rigidbody>().velocity * 5.0f);
 	}
 }
