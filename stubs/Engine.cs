@@ -55,7 +55,7 @@ namespace UnityEngine
             AkSoundEngine.rtpcs.Clear();
         }
 
-        static List<MonoBehaviour> Behaviours() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(b => b.enabled).ToList();
+        static List<MonoBehaviour> Behaviours() => Object.FindObjectsOfType<MonoBehaviour>().Where(b => b.enabled).ToList();
 
         static void Run(string methodName)
         {
@@ -63,8 +63,6 @@ namespace UnityEngine
                 if (b.started && b.enabled && b.gameObject.activeInHierarchy)
                     b.Call(methodName);
         }
-
-        internal static List<Collider> Colliders() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Collider>()).ToList();
 
         // One frame: Start for every behaviour not yet started, FixedUpdate, the physics step, Update, then due Invokes.
         public static void Frame()
@@ -76,7 +74,7 @@ namespace UnityEngine
                     b.Call("Start");
                 }
             Run("FixedUpdate");
-            foreach (Rigidbody body in objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Rigidbody>()).ToList())
+            foreach (Rigidbody body in Object.FindObjectsOfType<Rigidbody>())
                 body.Step(FrameTime);
             Contacts();
             Run("Update");
@@ -101,10 +99,10 @@ namespace UnityEngine
         // Enter, Stay and Exit messages; a trigger on either side makes them trigger messages.
         static void Contacts()
         {
-            List<Collider> colliders = Colliders();
+            Collider[] colliders = Object.FindObjectsOfType<Collider>();
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
-            for (int i = 0; i < colliders.Count; i++)
-                for (int j = i + 1; j < colliders.Count; j++)
+            for (int i = 0; i < colliders.Length; i++)
+                for (int j = i + 1; j < colliders.Length; j++)
                 {
                     Collider a = colliders[i], b = colliders[j];
                     Rigidbody bodyA = a.GetComponentInParent<Rigidbody>(), bodyB = b.GetComponentInParent<Rigidbody>();

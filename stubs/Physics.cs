@@ -86,7 +86,7 @@ namespace UnityEngine
             hitInfo = new RaycastHit();
             float nearest = maxDistance;
             Vector3 d = direction.normalized;
-            foreach (Collider c in Engine.Colliders())
+            foreach (Collider c in Object.FindObjectsOfType<Collider>())
             {
                 Vector3 oc = origin - c.transform.position;
                 float b = oc.x * d.x + oc.y * d.y + oc.z * d.z;
