@@ -57,8 +57,7 @@ public class MissionsTests : SceneTest
     [InlineData(5, 0, 0, 0, 9, false)]
     public void EachMissionChecksItsOwnCounter(int mission, int distance, int time, int kills, int buildings, bool passed)
     {
-        PlayerPrefs.SetInt("mission_1", mission);
-        PlayerPrefs.SetInt("mission_2", mission == 5 ? 4 : 5);
+        SetMission_1(mission);
         Run(1);
         missions.SetDistance(distance);
         missions.SetTime(time);

@@ -149,8 +149,7 @@ public class PlayerTests : SceneTest
     [Fact]
     public void TurboHitKillsTheEnemyIntoThePool()
     {
-        PlayerPrefs.SetInt("mission_1", 4);
-        PlayerPrefs.SetInt("mission_2", 5);
+        SetMission_1(4);
         PlayerPrefs.SetInt("Mission_KillEnemies", 1);
         Run(1);
         GameObject enemy = Spawn("Enemies/Enemies_2/EnemyZombie_1", Far);

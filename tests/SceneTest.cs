@@ -63,6 +63,13 @@ public abstract class SceneTest
     protected static GameObject[] Near(string name, Vector3 at, float distance) =>
         Object.FindObjectsOfType<Transform>().Where(t => t.name == name && Vector3.Distance(t.position, at) < distance).Select(t => t.gameObject).ToArray();
 
+    // Puts that mission in the first slot before the game starts, with another in the second.
+    protected static void SetMission_1(int mission)
+    {
+        PlayerPrefs.SetInt("mission_1", mission);
+        PlayerPrefs.SetInt("mission_2", mission == 5 ? 4 : 5);
+    }
+
     protected static int Posted(string eventName) => AkSoundEngine.events.Count(e => e == eventName);
 
     protected static T Get<T>(object target, string field) => (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);

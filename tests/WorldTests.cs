@@ -8,8 +8,7 @@ public class WorldTests : SceneTest
     [Fact]
     public void HitsTintTheBuildingThrowSparksAndTheFifthBreaksIt()
     {
-        PlayerPrefs.SetInt("mission_1", 5);
-        PlayerPrefs.SetInt("mission_2", 4);
+        SetMission_1(5);
         PlayerPrefs.SetInt("Mission_DestroyBuildings", 1);
         Run(10);
         GameObject building = Placed("Buildings/Building_1");
