@@ -12,6 +12,8 @@ public class Car_CS : MonoBehaviour
     private bool otherCarFlag=false;
 
     private Vector3 startAngle;
+    private float startMass;
+    private Color startColor;
     private Transform myTransform;
 
     private float speed;
@@ -35,6 +37,8 @@ public class Car_CS : MonoBehaviour
         rigidBody=GetComponent<Rigidbody>();
         myTransform=transform;
         startAngle=myTransform.eulerAngles;
+        startMass=rigidBody.mass;
+        startColor=bodyRenderer.material.color;
 
         // Each car rolls its own speed between 1 and 2 so cars drift apart. A car that catches up
         // copies the speed of the car ahead.
@@ -138,8 +142,7 @@ public class Car_CS : MonoBehaviour
     {
         if(other.tag=="CrossTrigger")
         {
-            // crossFlag is never cleared, not even by ResetObj, so a pooled car stays stopped
-            // after reuse.
+            // crossFlag is cleared only by ResetObj, when a pooled car is reused.
             crossFlag=true;
         }
         else if(other.tag=="CarBackTrigger")
@@ -211,7 +214,7 @@ public class Car_CS : MonoBehaviour
 
 
     /// <summary>
-    /// Recaptures the heading and rolls a new speed for reuse.
+    /// Recaptures the heading, rolls a new speed and undoes a stop or a hit for reuse.
     /// </summary>
     public void ResetObj()
     {
@@ -220,6 +223,18 @@ public class Car_CS : MonoBehaviour
         startAngle=myTransform.eulerAngles;
 
         speed=Random.Range(1f,2f);
+
+        crossFlag=false;
+        move=false;
+        if(brokenFlag)
+        {
+            rigidBody.mass=startMass;
+            bodyRenderer.material.color=startColor;
+            smokeParticle.Stop();
+        }
+        brokenFlag=false;
+        exploded=false;
+        destroyTimer=0;
     }
 
     public float GetSpeed()

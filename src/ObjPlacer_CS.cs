@@ -183,7 +183,7 @@ public class ObjPlacer_CS : MonoBehaviour
         }
 
         // Reusable objects come back from the pool in a used state, so the first matching
-        // component type resets them. Objects with Car_CS or Enemy_CS get no reset call here.
+        // component type resets them. Objects with Enemy_CS get no reset call here.
         if (reusable)
         {
             objReal = Pooling_CS.Instance.GetReusableObj(objName);
@@ -235,6 +235,8 @@ public class ObjPlacer_CS : MonoBehaviour
 
 
                 }
+                else
+                    car.ResetObj();
 
             }
 

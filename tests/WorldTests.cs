@@ -204,6 +204,18 @@ public class WorldTests : SceneTest
         Run(15);
         Assert.Same(parked.gameObject, parkedPlacer.objReal);
         Assert.Equal(Vector3.zero, parked.velocity);
+
+        Car_CS car = Object.FindObjectsOfType<Car_CS>().OrderBy(c => c.transform.position.x).Last();
+        ObjPlacer_CS carPlacer = car.transform.parent.GetComponent<ObjPlacer_CS>();
+        Touch(car.gameObject, 0.8f);
+        carPlacer.Reset();
+        Run(15);
+        Assert.Same(car.gameObject, carPlacer.objReal);
+        Assert.False(car.GetCrossFlag() || car.smokeParticle.isPlaying);
+        Assert.Equal(Color.white, car.bodyRenderer.material.color);
+        Assert.True(car.GetComponent<Rigidbody>().velocity.magnitude > 0);
+        Touch(car.gameObject, 0.8f);
+        Assert.Equal(Color.black, car.bodyRenderer.material.color);
     }
 
     [Fact]
