@@ -45,7 +45,7 @@ public class PlayerCar_CS : MonoBehaviour
     /// </summary>
     bool NeedShape()
     {
-        if (cameraTransform == null)
+        if (cameraTransform == null && Camera.main != null)
         {
             // Cached lazily because Camera.main may not exist yet when this object starts.
             cameraTransform = Camera.main.transform;

@@ -233,8 +233,12 @@ public class PlayerTests : SceneTest
     [Fact]
     public void CarShowsItsShapeWhileABuildingHidesIt()
     {
-        Run(10);
+        GameObject cameraObj = Camera.main.gameObject;
+        cameraObj.tag = "Untagged";
+        Run(35);
         PlayerCar_CS car = player.GetComponentInChildren<PlayerCar_CS>();
+        Assert.True(car.model.activeSelf);
+        cameraObj.tag = "MainCamera";
         MoveTo(new Vector3(5.6f, 0, 0));
         Run(35);
         Assert.True(car.modelShape.activeSelf);
