@@ -137,12 +137,11 @@ public class ObjPlacer_CS : MonoBehaviour
 
         }
 
-        if (playerTransform != null)
+        if (playerTransform != null && objReal != null)
         {
 
             playerPos = new Vector2(playerTransform.position.x, playerTransform.position.z);
-            // Distance is measured on the XZ plane only, so height differences are ignored. If
-            // Replace left objReal null this line would throw.
+            // Distance is measured on the XZ plane only, so height differences are ignored.
             Vector2 objPos = new Vector2(objReal.transform.position.x, objReal.transform.position.z);
 
             // The object is shown within 13 units plus the per-placer minDistanceAdd and hidden
@@ -188,11 +187,11 @@ public class ObjPlacer_CS : MonoBehaviour
         {
             objReal = Pooling_CS.Instance.GetReusableObj(objName);
 
-            BuildingManager_CS building = objReal.GetComponent<BuildingManager_CS>();
+            BuildingManager_CS building = objReal != null ? objReal.GetComponent<BuildingManager_CS>() : null;
 
             if (building != null)
                 building.ResetObj();
-            else
+            else if (objReal != null)
             {
 
                 Car_CS car = objReal.GetComponent<Car_CS>();

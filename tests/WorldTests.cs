@@ -179,6 +179,17 @@ public class WorldTests : SceneTest
         placer.minDistanceAdd = 1;
         Run(15);
         Assert.True(placer.objReal.activeSelf);
+
+        foreach (bool reusable in new[] { true, false })
+        {
+            GameObject placerObj = new GameObject("Placer");
+            ObjPlacer_CS missing = placerObj.AddComponent<ObjPlacer_CS>();
+            missing.objName = "Buildings/Nothing";
+            missing.reusable = reusable;
+            missing.SetPlayerTransform(player.transform);
+        }
+        Run(15);
+        Assert.Equal(2, Object.FindObjectsOfType<ObjPlacer_CS>().Count(p => p.objName == "Buildings/Nothing" && p.objReal == null));
     }
 
     [Fact]
