@@ -239,6 +239,7 @@ public class Missions_CS : MonoBehaviour
 
             mission_1 = mission;
             mission_1_passed = false;
+            mission_1_saved = false;
 
             PlayerPrefs.SetInt("mission_1", mission_1);
             PlayerPrefs.SetInt("mission_1_passed", 0);
@@ -252,6 +253,7 @@ public class Missions_CS : MonoBehaviour
 
             mission_2 = mission;
             mission_2_passed = false;
+            mission_2_saved = false;
 
             PlayerPrefs.SetInt("mission_2", mission_2);
             PlayerPrefs.SetInt("mission_2_passed", 0);
@@ -278,8 +280,8 @@ public class Missions_CS : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns true at most once per passed mission in this component's lifetime, so a reward is
-    /// granted once. The saved flag is not persisted and is not cleared by ChooseNewMission.
+    /// Returns true at most once per passed mission, so a reward is granted once. The saved flag is
+    /// not persisted; ChooseNewMission clears it for the mission that replaces it.
     /// </summary>
     public bool SetMission_1_GetCoins()
     {

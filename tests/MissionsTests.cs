@@ -31,6 +31,11 @@ public class MissionsTests : SceneTest
         Assert.NotEqual(1, PlayerPrefs.GetInt("mission_2"));
         Assert.NotEqual(0, PlayerPrefs.GetInt("mission_2"));
         Assert.False(missions.SetMission_2_GetCoins());
+
+        missions.SetEnemiesKilled(100);
+        missions.CheckMissions();
+        Assert.True(missions.IsMission_2_Passed());
+        Assert.True(missions.SetMission_2_GetCoins());
     }
 
     [Fact]
