@@ -37,6 +37,9 @@ public class ButtonColorAnimation_CS : MonoBehaviour
       else
       {
         buttonBg.color=Color.white;
+        // An active button keeps checking, so it flashes again once it is interactable again.
+        if(theButton.gameObject.activeInHierarchy)
+          Invoke("UpdateBG",0.2f);
       }
         
     }
