@@ -10,7 +10,8 @@ public class PlayerTrail_CS : MonoBehaviour
     }
 
     /// <summary>
-    /// The trail plays only while the trigger touches terrain and stops on any other collider.
+    /// The trail plays only while the trigger touches terrain and stops on any other collider or
+    /// when it leaves the terrain.
     /// </summary>
     void OnTriggerStay(Collider collision)
     {
@@ -27,6 +28,14 @@ public class PlayerTrail_CS : MonoBehaviour
             {
                 trail.Stop();
             }
+        }
+    }
+
+    void OnTriggerExit(Collider collision)
+    {
+        if (collision.tag == "Terrain")
+        {
+            trail.Stop();
         }
     }
 }
