@@ -551,6 +551,7 @@ public class PlayerController_CS : MonoBehaviour
             Debug.Log("JALAPENO");
             // The effect lasts five times the character's turbo time, e.g. 7.5 s at the base 1.5
             // s.
+            CancelInvoke("SetJalapenoOff");
             Invoke("SetJalapenoOff", turboTime * 5.0f);
             gameController.SoundPlayTurboOn();
         }
