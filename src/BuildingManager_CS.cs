@@ -37,7 +37,7 @@ public class BuildingManager_CS : MonoBehaviour
     {
       // With collisionMax 5 the step is 0.2, so after hits 1 to 4 the green and blue channels drop
       // to 0.8, 0.6, 0.4 and 0.2.
-      redAddStep=1.0f/(float)collisionMax;
+      redAddStep=1.0f/collisionMax;
       enemiesName=new string[9];
 
       enemiesName[0]="Enemies/Enemies_2/EnemyGinger_1";

@@ -95,7 +95,7 @@ public class PlayerController_CS : MonoBehaviour
         // here, unlike SetCharacter.
         int characterIndex = PlayerPrefs.GetInt("characterIndex");
 
-        playerGeneric = (PlayerGeneric_CS)Instantiate(playerGenericPrefabs[characterIndex], Vector3.zero, Quaternion.identity);
+        playerGeneric = Instantiate(playerGenericPrefabs[characterIndex], Vector3.zero, Quaternion.identity);
         playerGeneric.transform.parent = transform;
         playerGeneric.transform.localPosition = Vector3.zero;
         playerGeneric.gameObject.SetActive(true);
@@ -144,7 +144,7 @@ public class PlayerController_CS : MonoBehaviour
             characterIndexRec = Random.Range(0, playerGenericPrefabs.Length);
         }
 
-        playerGeneric = (PlayerGeneric_CS)Instantiate(playerGenericPrefabs[characterIndexRec], Vector3.zero, Quaternion.identity);
+        playerGeneric = Instantiate(playerGenericPrefabs[characterIndexRec], Vector3.zero, Quaternion.identity);
         playerGeneric.transform.parent = transform;
         playerGeneric.transform.localPosition = Vector3.zero;
         playerGeneric.gameObject.SetActive(true);
@@ -325,7 +325,7 @@ public class PlayerController_CS : MonoBehaviour
 
                     if (null == playerTurboParticles)
                     {
-                        playerTurboParticles = (PlayerTurboParticles_CS)transform.GetComponentInChildren<PlayerTurboParticles_CS>();
+                        playerTurboParticles = transform.GetComponentInChildren<PlayerTurboParticles_CS>();
                     }
 
                     if (null != playerTurboParticles)
@@ -353,7 +353,7 @@ public class PlayerController_CS : MonoBehaviour
 
                     if (null == playerTurboParticles)
                     {
-                        playerTurboParticles = (PlayerTurboParticles_CS)transform.GetComponentInChildren<PlayerTurboParticles_CS>();
+                        playerTurboParticles = transform.GetComponentInChildren<PlayerTurboParticles_CS>();
                     }
 
                     if (null != playerTurboParticles)
@@ -382,7 +382,7 @@ public class PlayerController_CS : MonoBehaviour
             }
 
             float sqr = rigidBody.velocity.magnitude;
-            Goat_CS goat = (Goat_CS)transform.GetComponentInChildren<Goat_CS>();
+            Goat_CS goat = transform.GetComponentInChildren<Goat_CS>();
 
             if (null != goat)
             {
