@@ -442,7 +442,6 @@ public class BuildingManager_CS : MonoBehaviour
       {
           WwiseController_CS.Instance.PostEvent(soundCollision,gameObject);
 
-          bool isTurbo=false;
            PlayerController_CS playerController;
                 // The player is found by object name on every hit. If no object is named Player or
                 // it has no controller, the hit only plays the sound and does no damage.
@@ -452,9 +451,7 @@ public class BuildingManager_CS : MonoBehaviour
                   playerController=playerObj.GetComponent<PlayerController_CS>();
                   if(playerController!=null)
                   {
-                    isTurbo=playerController.IsTurbo();
-
-                      if(isTurbo)
+                      if(playerController.IsTurbo())
                       {
                           playerController.BuildingBroken();
                           Broken();

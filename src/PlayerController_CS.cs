@@ -341,7 +341,7 @@ public class PlayerController_CS : MonoBehaviour
                 {
                     speedNormalizerWwise = 1000.0f;
                 }
-                WwiseController_CS.Instance.SetRTPCValue("player_speed", (speedNormalizerWwise), this.gameObject);
+                WwiseController_CS.Instance.SetRTPCValue("player_speed", speedNormalizerWwise, this.gameObject);
             }
             else
             {
@@ -381,12 +381,11 @@ public class PlayerController_CS : MonoBehaviour
                 turboFlag = false;
             }
 
-            float sqr = rigidBody.velocity.magnitude;
             Goat_CS goat = transform.GetComponentInChildren<Goat_CS>();
 
             if (null != goat)
             {
-                goat.SetSpeed(sqr);
+                goat.SetSpeed(rigidBody.velocity.magnitude);
             }
             
 
@@ -533,9 +532,7 @@ public class PlayerController_CS : MonoBehaviour
 
     public Vector2 GetPlayerPos()
     {
-        Vector2 position;
-        position = new Vector2(transform.localPosition.x, transform.localPosition.z);
-        return position;
+        return new Vector2(transform.localPosition.x, transform.localPosition.z);
     }
 
     public void BuildingBroken()

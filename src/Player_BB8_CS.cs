@@ -5,8 +5,7 @@ public class Player_BB8_CS : MonoBehaviour
     Transform sphere;
 	void Start () 
     {
-        Player_BB8_Sphere_CS sp = GetComponentInChildren<Player_BB8_Sphere_CS>();
-        sphere = sp.transform;
+        sphere = GetComponentInChildren<Player_BB8_Sphere_CS>().transform;
 	}
 	
 	void Update () 
