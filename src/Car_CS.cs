@@ -101,10 +101,10 @@ public class Car_CS : MonoBehaviour
         if(playerTransform!=null)
        {
 	       Vector2 playerPos=new Vector2(playerTransform.position.x,playerTransform.position.z);
-	       Vector2 enemyPos=new Vector2(transform.position.x,transform.position.z);
+	       Vector2 carPos=new Vector2(transform.position.x,transform.position.z);
 
           // Only x and z are compared, so height does not affect whether the car moves.
-          if(Mathf.Abs((enemyPos-playerPos).magnitude)<minDistance)
+          if(Mathf.Abs((carPos-playerPos).magnitude)<minDistance)
           {
             move=true;
           }
