@@ -137,7 +137,7 @@ public class BuildingManager_CS : MonoBehaviour
               debris.transform.parent=transform;
               debris.transform.localPosition=Vector3.zero;
               debris.transform.localRotation=Quaternion.identity;
-              debris.transform.localScale=new Vector3(1f,1f,1f);
+              debris.transform.localScale=Vector3.one;
 
               Debris_CS ds=debris.GetComponent<Debris_CS>();
               // Activated before Set so that whatever Set starts runs on an active object.
@@ -166,7 +166,7 @@ public class BuildingManager_CS : MonoBehaviour
               debris.transform.parent=transform;
               debris.transform.localPosition=Vector3.zero;
               debris.transform.localRotation=Quaternion.identity;
-              debris.transform.localScale=new Vector3(1f,1f,1f);
+              debris.transform.localScale=Vector3.one;
 
               Debris_CS ds=debris.GetComponent<Debris_CS>();
               debris.SetActive(true);
@@ -179,7 +179,7 @@ public class BuildingManager_CS : MonoBehaviour
                   powerup.transform.parent=transform;
                   powerup.transform.localPosition=Vector3.zero;
                   powerup.transform.localRotation=Quaternion.identity;
-                  powerup.transform.localScale=new Vector3(1f,1f,1f);
+                  powerup.transform.localScale=Vector3.one;
 
                   // The safe's own manager is reset so a reused safe shows again and is taken away.
                   PowerupManager_CS manager_CS=powerup.GetComponent<PowerupManager_CS>();
@@ -482,7 +482,7 @@ public class BuildingManager_CS : MonoBehaviour
                                           particle.transform.parent=transform;
                                           particle.transform.position=hitPoint;
                                           particle.transform.localRotation=Quaternion.identity;
-                                          particle.transform.localScale=new Vector3(1f,1f,1f);
+                                          particle.transform.localScale=Vector3.one;
 
                                           BuildingsPartilesCollision_CS partilesCollisions_CS=particle.GetComponent<BuildingsPartilesCollision_CS>();
 

@@ -73,12 +73,12 @@ public class Car_CS : MonoBehaviour
             // car.
             myTransform.eulerAngles=startAngle;
             rigidBody.velocity=transform.forward*speed;
-            rigidBody.angularVelocity=new Vector3(0,0,0);
+            rigidBody.angularVelocity=Vector3.zero;
         }
         else
         {
             // Setting velocity to zero every physics step holds the car in place.
-            rigidBody.velocity=new Vector3(0,0,0);
+            rigidBody.velocity=Vector3.zero;
         }
     }
 	// Update is called once per frame
